@@ -4,9 +4,6 @@ namespace GTVoIPLib
     using System.Runtime.InteropServices;
     using Xunit;
 
-    /// <summary>
-    /// Each test reads the native fields in order, at Pack=4 offsets with pointer-sized BSTRs.
-    /// </summary>
     public class MarshalTests
     {
         static readonly int P = IntPtr.Size;
@@ -64,12 +61,12 @@ namespace GTVoIPLib
         {
             RoundTrip(new FileTransfer
             {
-                nTransferID = 1, nChannelID = 2, szLocalFilePath = "/tmp/a.wav", szRemoteFileName = "a.wav",
+                nTransferID = 1, nChannelID = 2, szLocalFilePath = "b.wav", szRemoteFileName = "a.wav",
                 nFileSize = 9, nTransferred = 4, bInbound = -1
             }, p => new object[]
             {
                 I(p, 0), I(p, 4), S(p, 8), S(p, 8 + P), I(p, 8 + 2 * P), I(p, 12 + 2 * P), Marshal.ReadInt16(p, 16 + 2 * P)
-            }, 1, 2, "/tmp/a.wav", "a.wav", 9, 4, (short)-1);
+            }, 1, 2, "b.wav", "a.wav", 9, 4, (short)-1);
         }
     }
 }
